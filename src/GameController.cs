@@ -235,8 +235,8 @@ public class GameController : MonoBehaviour
         UIManager.Instance.GetPanel(PanelType.MainPanel).OnEnter();
         ((MainPanel) UIManager.Instance.GetPanel(PanelType.MainPanel)).ShowMainPanel();
         GameCamera.gameObject.SetActive(false);
-        SoundControl.Instance.PlaySoundUI("umenucl01", 1);
-        SoundControl.Instance.StopWeatherBG();
+        SoundManger.Instance.PlaySoundUI("umenucl01", 1);
+        SoundManger.Instance.StopWeatherBG();
         MapManager.Instance.SetNextLevel();
         MyUtils.HideAllCGs(canvases);
         SetMenu();
@@ -730,6 +730,25 @@ public class GameController : MonoBehaviour
     public bool GuideDaily = true;
 
     /// <summary>
+    /// 引导计时：空闲五秒后显示开始游戏的提示
+    /// </summary>
+    public void StartJiShi()
+    {
+        StartCoroutine("JiShi");
+    }
+
+    public void StopJiShi()
+    {
+        StopCoroutine("JiShi");
+    }
+
+    IEnumerator JiShi()
+    {
+        yield return new WaitForSeconds(5);
+        GuideCompos._instance.StartGameAni.SetActive(true);
+    }
+
+    /// <summary>
     /// Ends the run without a reward and counts it toward FillTurn, like a completed race.
     /// </summary>
     public void SetGameover()
@@ -742,7 +761,7 @@ public class GameController : MonoBehaviour
         gameState = GameState.GAMEOVER;
         SoundManger.Instance.PlaySound("fail");
         var pp = followers[0].result.percent;
-       
+        UIGameOver.Instance.SetCompleteText((int)(pp * 100));
         ((ResultPanel) UIMng.GetPanel(PanelType.ResultPanel)).ChallengeFail();
 
         TGAnalyzeEventHelp.AnalyzeLevelFail("level" + MapManager.Instance.CurShowLevel);

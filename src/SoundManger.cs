@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Audio;
 
 /// <summary>
 /// This class keeps one background music source and one effects source, with a shared mute flag
@@ -41,6 +40,14 @@ public class SoundManger : MonoBehaviour
     public AudioClip fail;
     public AudioClip victory;
     public AudioClip Kill;
+    /// <summary>
+    /// 界面音效列表，按名字播放
+    /// </summary>
+    public AudioClip[] uiClips;
+    /// <summary>
+    /// 天气背景音
+    /// </summary>
+    public AudioSource weatherAudioSource;
 
     public float volume = 1;
 
@@ -142,6 +149,22 @@ public class SoundManger : MonoBehaviour
         }
         // There is one shared source, so a new effect cuts off the one still playing.
         soundAudioSource.Play();
+    }
+
+    public void PlaySoundUI(string audioName, float scale)
+    {
+        foreach (AudioClip clip in uiClips)
+        {
+            if (clip.name == audioName)
+            {
+                soundAudioSource.PlayOneShot(clip, volume * scale);
+            }
+        }
+    }
+
+    public void StopWeatherBG()
+    {
+        weatherAudioSource.Stop();
     }
 
 }

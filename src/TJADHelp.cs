@@ -63,6 +63,7 @@ public class TJADHelp : MonoBehaviour{
             {
                 act(true);
             }
+            (UIManager.Instance.GetPanel(PanelType.TaskPanel) as TaskPanel).UpdateMissionState(2);
 		});
 
 		para.cbi.Add (EventType.没有广告,()=>{
@@ -131,6 +132,7 @@ public class TJADHelp : MonoBehaviour{
             {
                 act(true);
             }
+            (UIManager.Instance.GetPanel(PanelType.TaskPanel) as TaskPanel).UpdateMissionState(2);
 		});
 
 		para.cbi.Add(EventType.没有广告,()=>{

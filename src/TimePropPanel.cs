@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using Newtonsoft.Json;
+using TJ.DevKit;
 /// <summary>
 /// Shop that sells a lump of idle income worth 4 hours, 1 day or 2 days of the current output rate,
 /// paid in diamonds.
@@ -43,21 +44,21 @@ public class TimePropPanel :BasePanel {
         double x= SlotPanel.Instance.UpdateOutccputSpeed();
         // The speed is per second: a speed of 10 gives 10*14400 = 144000 coins for 4 hours.
         reward1=(decimal)(x*4*60*60);
-        return MyExtension.FormatNum(reward1, 2);
+        return NumToString(reward1);
     }
     string GetReward1Day()
     {
         double x= SlotPanel.Instance.UpdateOutccputSpeed();
         // 24 hours is 86400 seconds.
         reward2=(decimal)(x*24*60*60);
-        return MyExtension.FormatNum(reward2, 2);
+        return NumToString(reward2);
     }
     string GetReward2Day()
     {
         double x= SlotPanel.Instance.UpdateOutccputSpeed();
         // 48 hours is 172800 seconds.
         reward3=(decimal)(x*48*60*60);
-        return MyExtension.FormatNum(reward3, 2);
+        return NumToString(reward3);
     }
     public override void OnExit()
     {
@@ -108,7 +109,7 @@ public void BuyBtn1Click()
     // here.
     if(GameData.Instance.diamondsNum>=55)
      {
-     SoundControl.Instance.PlaySoundUI("GetAward",1);
+     SoundManger.Instance.PlaySoundUI("GetAward",1);
     GameData.Instance.diamondsNum-=55;
     CurrencyEffect.PlayEffect(CurrencyEffect.CurrencyType.coin,100,Vector3.zero,0);
     GameData.Instance.coinNum+=(double)reward1;
@@ -118,14 +119,14 @@ public void BuyBtn1Click()
      }
      else
      {
-         TipManager.ins.ShowText("钻石不足");
+         TJSDKBase.Instance.ShowToast("钻石不足");
      }
 }
 public void BuyBtn2Click()
 {
      if(GameData.Instance.diamondsNum>=255)
      {
-     SoundControl.Instance.PlaySoundUI("GetAward",1);
+     SoundManger.Instance.PlaySoundUI("GetAward",1);
     GameData.Instance.diamondsNum-=255;
     CurrencyEffect.PlayEffect(CurrencyEffect.CurrencyType.coin,100,Vector3.zero,0);
     GameData.Instance.coinNum+=(double)reward2;
@@ -133,14 +134,14 @@ public void BuyBtn2Click()
      }
      else
      {
-         TipManager.ins.ShowText("钻石不足");
+         TJSDKBase.Instance.ShowToast("钻石不足");
      }
 }
 public void BuyBtn3Click()
 {
      if(GameData.Instance.diamondsNum>=430)
      {
-     SoundControl.Instance.PlaySoundUI("GetAward",1);
+     SoundManger.Instance.PlaySoundUI("GetAward",1);
     GameData.Instance.diamondsNum-=430;
     CurrencyEffect.PlayEffect(CurrencyEffect.CurrencyType.coin,100,Vector3.zero,0);
     GameData.Instance.coinNum+=(double)reward3;
@@ -148,7 +149,7 @@ public void BuyBtn3Click()
      }
      else
      {
-         TipManager.ins.ShowText("钻石不足");
+         TJSDKBase.Instance.ShowToast("钻石不足");
      }
 }
 }

@@ -2,8 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using Newtonsoft.Json;
-using CarGame;
-using CarGameController = MIRORO_Game.CarGameController;
+using TJ.DevKit;
 /// <summary>
 /// Offers a random stronger car to try, unlocked by watching a rewarded ad.
 /// </summary>
@@ -77,7 +76,7 @@ TGAnalyzeEventHelp.AnalyzeEvent("adskin", null);
 else
 {
     Debug.Log("免费适用失败");
-    TipManager.ins.ShowText("暂无广告");
+    TJSDKBase.Instance.ShowToast("暂无广告");
 }
 
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using UnityEngine.Networking;
 
 /// <summary>
 /// 游戏结束面板类

@@ -33,6 +33,8 @@ public enum PanelType
     SlotUnlockPanel,
     TryCarPanel,
     OutTryTimePanel,
+    GamePanel,
+    ResultPanel,
 
 
 }

@@ -27,7 +27,7 @@ public class UIRank : MonoBehaviour
             transform.GetChild(i).GetComponent<UIRankItem>().TextSort.text = string.Format("第{0}名", i + 1);
             // The player row gets a pink outline and an animation; the other rows get grey and no
             // animation.
-            if (GameController.Instance.NPCAndPlayerRankList[i].PlayerTypeEnum == Rank.Player)
+            if (GameController.Instance.NPCAndPlayerRankList[i].PlayerTypeEnum == GameController.EnumPlayerType.Player)
             {
                 transform.GetChild(i).GetComponent<Outline>().effectColor = new Color(1, 0f, 0.6f, 0.5f);
                 transform.GetChild(i).GetComponent<Animator>().enabled = true;

@@ -1,0 +1,6 @@
+public enum ShopType
+{
+    Locked,
+    Ownered,
+    Selected,
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// 石头的状态
+/// </summary>
+public enum StoneState
+{
+    Normal,
+    Broken
+}
