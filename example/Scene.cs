@@ -324,6 +324,7 @@ namespace Host
             sound.uiClips = new[] { Clip("umenucl01"), Clip("GetAward") };
 
             MainPanel main = Prefab("MainPanel", "UI/MainPanel").AddComponent<MainPanel>();
+            main.canvasGroup = main.gameObject.AddComponent<CanvasGroup>();
             main.levelTxt = Label("LevelTxt", main.transform);
             main.diamondTxt = Label("DiamondTxt", main.transform);
             main.coinTxt = Label("CoinTxt", main.transform);

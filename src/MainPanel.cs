@@ -15,6 +15,7 @@ public class MainPanel : BasePanel
     public Button timePropBtn;
     public Button shopBtn;
     public GameObject taskTipObj;
+    public CanvasGroup canvasGroup;
 
     void Awake()
     {
@@ -30,6 +31,19 @@ public class MainPanel : BasePanel
     void Start()
     {
         (UIManager.Instance.GetPanel(PanelType.TaskPanel) as TaskPanel).InitMission();
+    }
+
+    /// <summary>
+    /// 主界面用CanvasGroup显示隐藏，对象一直保持激活，试驾界面可以一直找到它
+    /// </summary>
+    public override void OnEnter()
+    {
+        MyUtils.EnableCG(canvasGroup);
+    }
+
+    public override void OnExit()
+    {
+        MyUtils.HideAllCGs(new[] { canvasGroup });
     }
 
     public void UpdateLevelTxt()

@@ -60,19 +60,13 @@ namespace DG.Tweening
         internal void Goto(float time)
         {
             Apply(time);
-            if (onUpdate != null)
-            {
-                onUpdate();
-            }
+            onUpdate?.Invoke();
         }
 
         internal void Finish()
         {
             active = false;
-            if (onComplete != null)
-            {
-                onComplete();
-            }
+            onComplete?.Invoke();
         }
 
         internal void Advance(float dt)

@@ -114,10 +114,7 @@ namespace Dreamteck.Splines
             if (result.percent >= 1 && !endReached)
             {
                 endReached = true;
-                if (onEndReached != null)
-                {
-                    onEndReached(result.percent);
-                }
+                onEndReached?.Invoke(result.percent);
             }
         }
 
