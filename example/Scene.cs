@@ -97,6 +97,8 @@ namespace Host
             PlayerController playerController = player.gameObject.AddComponent<PlayerController>();
             playerController.follower = player;
             player.character = Node("PlayerRacer", player.transform).transform;
+            player.character.gameObject.AddComponent<BoxCollider>();
+            player.character.gameObject.AddComponent<Rigidbody>();
             Transform playerSkin = Node("Skin", player.character).transform;
             UnityEngine.Object.Instantiate(skinPrefab).transform.SetParent(playerSkin, false);
             SpeedAddCreat speedAdd = player.gameObject.AddComponent<SpeedAddCreat>();
@@ -274,10 +276,10 @@ namespace Host
             GuideCompos guide = Add<GuideCompos>("GuideCompos", canvas);
             guide.composHand = Node("Hand", guide.transform, false).transform;
             guide.quickBuy = Node("QuickBuy", guide.transform, false);
-            guide.StartGameAni = Node("StartHint", guide.transform, false);
+            guide.Panel = Node("GuidePanel", guide.transform);
+            guide.Panel.AddComponent<GuidePanel1>();
+            guide.StartGameAni = Node("StartHint", guide.Panel.transform, false);
             Label("StartHintText", guide.StartGameAni.transform, "点击开始游戏");
-            guide.Panel = Node("GuideMask", guide.transform, false);
-            Add<GuidePanel1>("GuidePanel", canvas);
 
             SampleTargetsController sample = Add<SampleTargetsController>("SampleTargets", canvas);
             sample.leftAnim = Add<Animator>("LeftTarget", sample.transform);
