@@ -4,12 +4,14 @@ using UnityEngine;
 
 namespace Dreamteck.Splines
 {
+    [Serializable]
     public class SplineSample
     {
         public double percent;
         public Vector3 position;
     }
 
+    [Serializable]
     public class TransformModule
     {
         public Vector3 offset;
