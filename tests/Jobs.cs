@@ -320,7 +320,7 @@ public class Jobs
         Fresh();
         Assert.False(Active("TimePropPanel(Clone)"));
         Do("click TimePropBtn", "click TimePropCloseBtn", "wait 0.3", "click TimePropBtn");
-        Assert.Single(Children("Canvas/Panel").Where(c => c.name == "TimePropPanel(Clone)"));
+        Assert.Single(Children("Canvas/Panel"), c => c.name == "TimePropPanel(Clone)");
         Assert.Same(Find("Canvas/Panel/TimePropPanel(Clone)").GetComponent<TimePropPanel>(), UIManager.Instance.GetPanel(PanelType.TimePropPanel));
     }
 
