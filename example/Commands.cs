@@ -90,6 +90,10 @@ namespace Host
 
         static string Click(GameObject go)
         {
+            if (Blocked(go.transform))
+            {
+                return "no active object " + go.name + ": its canvas is hidden\n";
+            }
             PointerEventData data = new PointerEventData();
             Button button = go.GetComponent<Button>();
             Toggle toggle = go.GetComponent<Toggle>();
@@ -160,18 +164,23 @@ namespace Host
             return "";
         }
 
-        static bool Hidden(Transform t)
+        static bool Hidden(Transform t, Func<CanvasGroup, bool> hides)
         {
             for (; t != null; t = t.parent)
             {
                 CanvasGroup group = t.GetComponent<CanvasGroup>();
-                if (group != null && group.alpha == 0)
+                if (group != null && hides(group))
                 {
                     return true;
                 }
             }
             return false;
         }
+
+        static bool Hidden(Transform t) => Hidden(t, group => group.alpha == 0);
+
+        // As in Unity, nothing under a CanvasGroup that is hidden, blocks no raycasts or is not interactable takes a click.
+        static bool Blocked(Transform t) => Hidden(t, group => group.alpha == 0 || !group.blocksRaycasts || !group.interactable);
 
         /// <summary>
         /// The screen: each shown Text as path: text, each Button as [path], each Slider as path = value.

@@ -1,5 +1,7 @@
-// The host's start: builds the scene, then reads one command a line until end of input or Application.Quit().
+// The host's start: loads PlayerPrefs from their file, builds the scene, reads one command a line until end of
+// input or Application.Quit(), then saves PlayerPrefs.
 using System;
+using System.IO;
 using UnityEngine;
 
 namespace Host
@@ -9,6 +11,8 @@ namespace Host
         public static void Main()
         {
             Console.OutputEncoding = System.Text.Encoding.UTF8;
+            PlayerPrefs.file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".config", "unity3d", "SlideRace", "prefs");
+            PlayerPrefs.Load();
             Scene.Build();
             Engine.Frame();
             string line;
@@ -23,6 +27,7 @@ namespace Host
                     Console.WriteLine(e.Message);
                 }
             }
+            PlayerPrefs.Save();
         }
     }
 }

@@ -215,7 +215,7 @@ namespace Host
             gc.RewardGet = Node("RewardGet", c).transform;
             gc.SingleRewardBtn = Btn("SingleRewardBtn", c, () => gc.nextLevelButtonFuc(1));
             gc.ADThreeGet = Btn("ADThreeGet", c, gc.nextLevelButtonAd);
-            gc.NextLevelButton = Btn("NextLevelButton", c, gc.nextLevelButtonAd);
+            gc.NextLevelButton = Btn("NextLevelButton", c, () => gc.nextLevelButtonFuc(1));
             gc.LevelSlider = Add<Slider>("LevelSlider", c);
             gc.NormalMap = Add<Image>("NormalMap", c);
             gc.NextMap = Add<Image>("NextMap", c);
@@ -278,7 +278,7 @@ namespace Host
             guide.quickBuy = Node("QuickBuy", guide.transform, false);
             guide.Panel = Node("GuidePanel", guide.transform);
             guide.Panel.AddComponent<GuidePanel1>();
-            guide.StartGameAni = Node("StartHint", guide.Panel.transform, false);
+            guide.StartGameAni = Node("StartHint", guide.transform, false);
             Label("StartHintText", guide.StartGameAni.transform, "点击开始游戏");
 
             SampleTargetsController sample = Add<SampleTargetsController>("SampleTargets", canvas);

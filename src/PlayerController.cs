@@ -54,6 +54,21 @@ public class PlayerController : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// 玩家掉出赛道：还能复活就显示复活界面，否则游戏结束
+    /// </summary>
+    public void Fall()
+    {
+        if (GameController.Instance.CanRevive)
+        {
+            GameController.Instance.SetGameRevive();
+        }
+        else
+        {
+            GameController.Instance.SetGameover();
+        }
+    }
+
     public void ReviveAttachToRoad()
     {
         follower.SetPercent(follower.result.percent);

@@ -94,9 +94,12 @@ public class Jobs
         TJAds.fill = true;
         Finish(2);
         Do("wait 3", "click NextLevelButton");
-        Assert.Equal((6m, State.MENU, 1), (Data.diamondsNum, Now, PlayerPrefs.GetInt("IsGuide")));
-        Assert.Contains("LevelTxt: 2\nScene/Canvas/Panel/MainPanel(Clone)/DiamondTxt: 6\n", Commands.Look());
+        Assert.Equal((2m, State.MENU, 1), (Data.diamondsNum, Now, PlayerPrefs.GetInt("IsGuide")));
+        Assert.Equal((1, 0), (Count("[TJGsa] Event PTend"), Count("[TJAds] reward")));
+        Assert.Contains("LevelTxt: 2\nScene/Canvas/Panel/MainPanel(Clone)/DiamondTxt: 2\n", Commands.Look());
         Near(new Vector3(0, 10, -20), Gc.GameCamera.transform.position);
+        Assert.Equal("no active object ADThreeGet: its canvas is hidden\n", Commands.Do("click ADThreeGet"));
+        Assert.Equal(2m, Data.diamondsNum);
     }
 
     [Fact]
@@ -104,12 +107,14 @@ public class Jobs
     {
         Fresh();
         Race();
-        Do("wait 4", "send GameController SetGameRevive", "wait 0.1");
+        Do("wait 4", "send Player Fall", "wait 0.1");
         Assert.Equal((1f, "5"), (Gc.GAMEREVIVE.alpha, Text("CountText")));
         TJAds.fill = true;
         Do("click ReviveBtn", "wait 5");
         Assert.Equal((State.GAME, 1f, PlayerController.CONTROLMODE.FLY), (Now, Gc.GAME.alpha, Gc.playerController.controlMode));
         Assert.Equal((0, 3m, false), (Gc.ReveiveCount, Data.diamondsNum, Gc.CanRevive));
+        Do("send Player Fall", "wait 0.1");
+        Assert.Equal((State.GAMEOVER, 0f, 3m), (Now, Gc.GAMEREVIVE.alpha, Data.diamondsNum));
         Do("send GameController SetMenu");
         Assert.True(Gc.CanRevive);
     }
@@ -119,7 +124,7 @@ public class Jobs
     {
         Fresh();
         Race();
-        Do("wait 8", "send GameController SetGameover");
+        Do("wait 8", "send Player Fall", "click SkipBtn");
         int percent = (int)(Gc.followers[0].result.percent * 100);
         Assert.True(percent > 0);
         Assert.Equal((1f, percent + "%", 1), (Gc.GAMEOVER.alpha, Text("CompleteText"), Count("[Audio] play fail")));
@@ -306,11 +311,11 @@ public class Jobs
     public void J19_GuideHint()
     {
         Fresh(() => PlayerPrefs.SetInt("IsGuide", 3));
-        Do("wait 4.9");
+        Do("wait 3", "click LevelTxt", "wait 4.9");
         Assert.False(Active("StartHint"));
         Do("wait 0.2");
-        Assert.True(Active("StartHint"));
-        Do("click StartHintText");
+        Assert.True(Active("StartHintText"));
+        Race();
         Assert.False(Active("StartHint"));
     }
 
@@ -358,5 +363,23 @@ public class Jobs
         Race();
         Do("wait 1", "key Escape");
         Assert.Equal((true, 1), (Engine.quit, Count("[Application] quit")));
+    }
+
+    [Fact]
+    public void J24_ProgressKept()
+    {
+        Fresh(() => PlayerPrefs.file = System.IO.Path.GetTempFileName());
+        string file = PlayerPrefs.file;
+        Finish(4);
+        Do("wait 3", "click SingleRewardBtn", "wait 3", "key Escape");
+        double coins = Data.coinNum;
+        Assert.True(coins > 0);
+        Fresh(() =>
+        {
+            PlayerPrefs.file = file;
+            PlayerPrefs.Load();
+        });
+        Assert.Equal((2, 1m, coins), (MapManager.Instance.CurShowLevel, Data.diamondsNum, Data.coinNum));
+        Assert.Contains("LevelTxt: 2\nScene/Canvas/Panel/MainPanel(Clone)/DiamondTxt: 1\nScene/Canvas/Panel/MainPanel(Clone)/CoinTxt: " + coins.ToString("f0"), Commands.Look());
     }
 }

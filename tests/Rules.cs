@@ -16,7 +16,7 @@ public class Rules
 
     [Theory]
     [InlineData(1, false, "ADThreeGet", "X3", "X9", 3)]
-    [InlineData(1, true, "NextLevelButton", "X3", "X9", 9)]
+    [InlineData(3, true, "NextLevelButton", "X2", "X6", 2)]
     [InlineData(3, true, "ADThreeGet", "X2", "X6", 6)]
     [InlineData(4, false, "SingleRewardBtn", "X1", "X3", 1)]
     public void RewardTierByPlace(int place, bool fill, string button, string single, string ad, int diamonds)
@@ -52,7 +52,7 @@ public class Rules
     {
         Fresh();
         Race();
-        Do("send GameController SetGameRevive", "click " + button, "wait " + stillReviving);
+        Do("send Player Fall", "click " + button, "wait " + stillReviving);
         Assert.Equal(stillReviving == "0" ? State.GAMEOVER : State.GAMEREVIVE, Now);
         Do("wait 0.3");
         Assert.Equal(State.GAMEOVER, Now);

@@ -675,6 +675,7 @@ public static class Engine
         registered.Clear();
         loaded.Clear();
         PlayerPrefs.DeleteAll();
+        PlayerPrefs.file = null;
         time = unscaledTime = fixedTime = 0;
         frame = 0;
         Time.deltaTime = Time.unscaledDeltaTime = 0;

@@ -36,6 +36,32 @@ public static class PlayerPrefs
 {
     static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
+    /// <summary>
+    /// The file the host keeps them in between runs (Load at its start, Save on quit); null keeps them in memory only.
+    /// </summary>
+    public static string file;
+
+    public static void Load()
+    {
+        values.Clear();
+        if (file != null && File.Exists(file))
+        {
+            foreach (var pair in Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(file)))
+            {
+                values[pair.Key] = pair.Value is long l ? (int)l : pair.Value is double d ? (float)d : pair.Value;
+            }
+        }
+    }
+
+    public static void Save()
+    {
+        if (file != null)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, Newtonsoft.Json.JsonConvert.SerializeObject(values));
+        }
+    }
+
     static T Get<T>(string key, T defaultValue) => values.TryGetValue(key, out var v) && v is T t ? t : defaultValue;
 
     public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
@@ -75,6 +101,7 @@ public static class Application
     public static void Quit()
     {
         Engine.quit = true;
+        PlayerPrefs.Save();
         Debug.Log("[Application] quit");
     }
 
