@@ -93,7 +93,7 @@ public class CameraCtrl : MonoBehaviour
     }
     //跑到飞
     private float smoothTimeCount;
-    private float smoothTotalTime;
+    private float smoothTotalTime = 0.5f;
     public void RunToFly()
     {
         cameraState = CameraCtrl.CameraState.followFly;
@@ -180,14 +180,14 @@ public class CameraCtrl : MonoBehaviour
             }
         }
         
-        // Runs after the run branch, so while the countdown is live this assignment wins and the
-        // camera blends from the fly rig toward the run rig.
+        // Runs after the run branch: while the countdown is live after FlyToRun this blend from the
+        // fly rig toward the run rig wins; after RunToFly the run branch's blend stands.
         if (cameraState == CameraState.followFly || smoothTimeCount > 0)
         {
             flyFollowerTransform.transform.position = playerTrans.transform.position;
             flyFollowerTransform.transform.eulerAngles = playerTrans.transform.eulerAngles;
 
-            if (smoothTimeCount>0)
+            if (smoothTimeCount>0 && cameraState == CameraState.followRun)
             {
                 mainCamera.transform.position
                   = Vector3.Lerp(flyFollowerTransform.GetChild(0).position
@@ -198,7 +198,7 @@ public class CameraCtrl : MonoBehaviour
                    , runFollowerTransform.GetChild(0).eulerAngles
                    , 1 -smoothTimeCount / smoothTotalTime);
             }
-            else
+            else if (smoothTimeCount <= 0)
             {
                 mainCamera.transform.position = flyFollowerTransform.GetChild(0).position;
                 mainCamera.transform.eulerAngles = flyFollowerTransform.GetChild(0).eulerAngles;

@@ -637,6 +637,14 @@ public class GameController : MonoBehaviour
                         TJADHelp.ShowNormal();
                     }
                 }
+                else if (TJApp.channel == "haoyou")
+                {
+                    if (Time4399 >= 3)
+                    {
+                        Time4399 = 0;
+                        TJADHelp.ShowNormal();
+                    }
+                }
                 else
                 {
                     Time4399 = 0;

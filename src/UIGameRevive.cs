@@ -53,7 +53,7 @@ public class UIGameRevive : MonoBehaviour
 
             countImage.fillAmount = (float)(myValue / totalTime);
 
-        }).OnComplete(() =>
+        }).SetTarget(gameObject).OnComplete(() =>
         {
             Debug.Log("123456");
 
@@ -83,8 +83,7 @@ public class UIGameRevive : MonoBehaviour
 
             if (ok)
             {
-                // Kill targets gameObject, but the tween was started with no SetTarget, so this
-                // may not match it.
+                // Kills the countdown tween, whose target is gameObject.
                 DOTween.Kill(gameObject);
                 StopCoroutine("WaitForClose");
                 GameController.Instance.ReviveCallBack(true);

@@ -107,7 +107,7 @@ public class UIManager
             GameObject panelgo = Object.Instantiate(Resources.Load(panelPath.TryGetValue(paneltype))) as GameObject;
             panelgo.transform.SetParent(CanvasTransform,false);
             panel = panelgo.GetComponent<BasePanel>();
-            panelDic.Add(paneltype, panel);
+            panelDic[paneltype] = panel;
             return panel;
         }
         else

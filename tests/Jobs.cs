@@ -160,7 +160,9 @@ public class Jobs
         Do("wait 6");
         Near(Gc.followers[0].transform.position + new Vector3(0, 5, -10), cam.position);
         Assert.InRange(Gc.GameCamera.fieldOfView, 50, 50.2f);
-        Do("send CameraCtrl RunToFly", "wait 4");
+        Do("send CameraCtrl RunToFly", "wait 0.1");
+        Assert.True((Gc.followers[0].transform.position + new Vector3(0, 12, -15) - cam.position).magnitude > 1);
+        Do("wait 4");
         Near(Gc.followers[0].transform.position + new Vector3(0, 12, -15), cam.position);
         Assert.InRange(Gc.GameCamera.fieldOfView, 59.8f, 60);
         Do("send CameraCtrl RunToCloseUp", "wait 0.1");
@@ -285,7 +287,7 @@ public class Jobs
         Assert.Equal(1, Count("[TJAds] interstitial"));
         TJAds.fill = true;
         Do("click TryFreeBtn");
-        Assert.Equal((1 + Gc.tryIndex, State.GAME), (Gc.currentCar.ID, Now));
+        Assert.Equal((1 + Gc.tryIndex, State.GAME, 1), (Gc.currentCar.ID, Now, Count("SetGame")));
     }
 
     [Fact]
@@ -327,6 +329,9 @@ public class Jobs
         Do("click TimePropBtn", "click TimePropCloseBtn", "wait 0.3", "click TimePropBtn");
         Assert.Single(Children("Canvas/Panel"), c => c.name == "TimePropPanel(Clone)");
         Assert.Same(Find("Canvas/Panel/TimePropPanel(Clone)").GetComponent<TimePropPanel>(), UIManager.Instance.GetPanel(PanelType.TimePropPanel));
+        Object.Destroy(Find("Canvas/Panel/TimePropPanel(Clone)"));
+        Do("wait 0.02");
+        Assert.NotNull(UIManager.Instance.GetPanel(PanelType.TimePropPanel));
     }
 
     [Fact]

@@ -90,7 +90,7 @@ public class Rules
     [InlineData("4399", "1", 4, 1, 0)]
     [InlineData("4399", "1", 4, 2, 1)]
     [InlineData("haoyou", "1", 4, 2, 0)]
-    [InlineData("haoyou", "1", 2, 1, 1)]
+    [InlineData("haoyou", "1", 2, 1, 0)]
     [InlineData("", "2", 4, 1, 0)]
     public void InterstitialAfterWinsPerChannel(string channel, string gameSucced, int place, int wins, int ads)
     {
