@@ -7,11 +7,11 @@ using UnityEngine;
 
 /// <summary>
 /// Holds game settings as strings. Local defaults are set first and then overwritten by remote
-/// parameters when online; A reports when settings are ready to read.
+/// parameters when online; isReady reports when settings are ready to read.
 /// </summary>
 public class ClodeMessageInit : MonoBehaviour
 {
-    public bool A;
+    public bool isReady;
 
     public static ClodeMessageInit _instance;
     void Awake()
@@ -75,7 +75,7 @@ public class ClodeMessageInit : MonoBehaviour
                     if (string.IsNullOrEmpty(parseString))//如果为空直接使用本地数据
                     {
                         Debug.LogError("使用本地");
-                        A = true;
+                        isReady = true;
                         return;
                     }
 
@@ -95,21 +95,21 @@ public class ClodeMessageInit : MonoBehaviour
             catch (Exception)
             {
                 Debug.LogError("解析数据失败");
-                A = true;
+                isReady = true;
             }
         }
 
-        // Runs in every case. It clears A immediately and sets it again after 0.5 s of scaled
-        // time, so readers should wait for A to be true.
+        // Runs in every case. It clears isReady immediately and sets it again after 0.5 s of
+        // scaled time, so readers should wait for isReady to be true.
         StartCoroutine("Load");
 
 
     }
     IEnumerator Load()                                     //协程函数
     {
-        A = false;
+        isReady = false;
         yield return new WaitForSeconds(0.5f);
-        A = true;
+        isReady = true;
 
     }
 
@@ -155,7 +155,7 @@ public class ClodeMessageInit : MonoBehaviour
 
         }
         Debug.Log("数据解析完毕"+ waterParkMessage.AirBagOF);
-        A = true;
+        isReady = true;
     }
 
 

@@ -21,9 +21,9 @@ public class Jobs
         Assert.All(Gc.followers, f => Assert.Equal(0, f.result.percent));
         ClodeController m = Cfg;
         Assert.Equal(("1", "2", "0.01", "0"), (m.gameSucced, m.changeNum, m.normalYanchi, m.NormalVideoChange));
-        Assert.False(Cloud.A);
+        Assert.False(Cloud.isReady);
         Do("wait 0.5");
-        Assert.True(Cloud.A);
+        Assert.True(Cloud.isReady);
     }
 
     [Fact]
@@ -179,7 +179,7 @@ public class Jobs
         ClodeController m = Cfg;
         Assert.Equal(("7", "3", null), (m.changeNum, m.gameSucced, m.shockNum));
         Do("wait 0.5");
-        Assert.True(Cloud.A);
+        Assert.True(Cloud.isReady);
     }
 
     [Theory]

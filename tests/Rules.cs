@@ -71,7 +71,7 @@ public class Rules
         ClodeController m = Cfg;
         Assert.Equal(("1", "2", "0.01", "60", 1), (m.gameSucced, m.changeNum, m.normalYanchi, m.shockNum, Count(log)));
         Do("wait 0.5");
-        Assert.True(Cloud.A);
+        Assert.True(Cloud.isReady);
     }
 
     [Theory]
