@@ -119,7 +119,7 @@ public class GameController : MonoBehaviour
     [Header("看广告复活")] public Button BtnReviveWatchAd;
     /// <summary>
     /// Revive is offered only when ads may be shown and a revive is left; SetMenu refills the count
-    /// to 1 each run.
+    /// to SUMREVIVECOUNT each run.
     /// </summary>
     public bool CanRevive
     {
@@ -143,7 +143,7 @@ public class GameController : MonoBehaviour
     public bool CanBuffStart;
     private static int InsetCoount;
     public int isFinishint;
-    private int Time4399;
+    private int winsSinceInterstitial;
 
     #region 一些震动api
 
@@ -220,7 +220,7 @@ public class GameController : MonoBehaviour
         // is 3 after a finished ad and 1 otherwise.
         if (playerRank >= 4)
         {
-            GameData.Instance.diamondsNum += (decimal) scale;
+            GameData.Instance.diamondsNum += scale;
         }
         else if (playerRank > 1)
         {
@@ -369,7 +369,7 @@ public class GameController : MonoBehaviour
         {
             if (NPCAndPlayerRankList[i].PlayerTypeEnum == EnumPlayerType.NPC)
             {
-                ((NPCAndPlayerRankList[i].PlayerTransform)).transform.GetComponent<AiLogic>().SetRank(i + 1);
+                NPCAndPlayerRankList[i].PlayerTransform.GetComponent<AiLogic>().SetRank(i + 1);
             }
         }
     }
@@ -424,7 +424,7 @@ public class GameController : MonoBehaviour
         levelText.text = MapManager.Instance.CurShowLevel.ToString();
         MapManager.Instance.FreshMapMaterial();
         istart = false;
-        ReveiveCount = 1;
+        ReveiveCount = SUMREVIVECOUNT;
         CameraCtrl.Instance.InitMenu();
 
         MyUtils.HideAllCGs(canvases);
@@ -582,7 +582,7 @@ public class GameController : MonoBehaviour
     {
         // Counts completions so an interstitial appears only after the configured number of wins,
         // with a per-channel minimum of 2 or 3.
-        Time4399++;
+        winsSinceInterstitial++;
         SingleRewardBtn.gameObject.SetActive(false);
         ADThreeGet.gameObject.SetActive(false);
         NextLevelButton.gameObject.SetActive(false);
@@ -596,27 +596,27 @@ public class GameController : MonoBehaviour
             // The delay and threshold come from remote config strings; float.Parse and int.Parse
             // throw if they are not numeric.
             yield return new WaitForSeconds(float.Parse(ClodeMessageInit._instance.waterParkMessage.normalYanchi));
-            if (Time4399 >= int.Parse(ClodeMessageInit._instance.waterParkMessage.gameSucced))
+            if (winsSinceInterstitial >= int.Parse(ClodeMessageInit._instance.waterParkMessage.gameSucced))
             {
                 if (TJApp.channel == "4399")
                 {
-                    if (Time4399 >= 2)
+                    if (winsSinceInterstitial >= 2)
                     {
-                        Time4399 = 0;
+                        winsSinceInterstitial = 0;
                         TJADHelp.ShowNormal();
                     }
                 }
                 else if (TJApp.channel == "haoyou")
                 {
-                    if (Time4399 >= 3)
+                    if (winsSinceInterstitial >= 3)
                     {
-                        Time4399 = 0;
+                        winsSinceInterstitial = 0;
                         TJADHelp.ShowNormal();
                     }
                 }
                 else
                 {
-                    Time4399 = 0;
+                    winsSinceInterstitial = 0;
                     TJADHelp.ShowNormal();
                 }
             }
@@ -627,27 +627,27 @@ public class GameController : MonoBehaviour
             ADThreeGet.gameObject.SetActive(TJCfgHelp.TJCfgCanShowAD());
             yield return new WaitForSeconds(float.Parse(ClodeMessageInit._instance.waterParkMessage.normalYanchi));
             
-            if (Time4399 >= int.Parse(ClodeMessageInit._instance.waterParkMessage.gameSucced))
+            if (winsSinceInterstitial >= int.Parse(ClodeMessageInit._instance.waterParkMessage.gameSucced))
             {
                 if (TJApp.channel == "4399")
                 {
-                    if (Time4399 >= 2)
+                    if (winsSinceInterstitial >= 2)
                     {
-                        Time4399 = 0;
+                        winsSinceInterstitial = 0;
                         TJADHelp.ShowNormal();
                     }
                 }
                 else if (TJApp.channel == "haoyou")
                 {
-                    if (Time4399 >= 3)
+                    if (winsSinceInterstitial >= 3)
                     {
-                        Time4399 = 0;
+                        winsSinceInterstitial = 0;
                         TJADHelp.ShowNormal();
                     }
                 }
                 else
                 {
-                    Time4399 = 0;
+                    winsSinceInterstitial = 0;
                     TJADHelp.ShowNormal();
                 }
             }
@@ -734,7 +734,7 @@ public class GameController : MonoBehaviour
         }
     }
 
-    public int ReveiveCount = 1;
+    public int ReveiveCount = SUMREVIVECOUNT;
     public bool GuideDaily = true;
 
     /// <summary>
@@ -768,8 +768,7 @@ public class GameController : MonoBehaviour
         MyUtils.EnableCG(GAMEOVER);
         gameState = GameState.GAMEOVER;
         SoundManger.Instance.PlaySound("fail");
-        var pp = followers[0].result.percent;
-        UIGameOver.Instance.SetCompleteText((int)(pp * 100));
+        UIGameOver.Instance.SetCompleteText((int)(followers[0].result.percent * 100));
         ((ResultPanel) UIMng.GetPanel(PanelType.ResultPanel)).ChallengeFail();
 
         TGAnalyzeEventHelp.AnalyzeLevelFail("level" + MapManager.Instance.CurShowLevel);
