@@ -96,7 +96,7 @@ public class CameraCtrl : MonoBehaviour
     private float smoothTotalTime = 0.5f;
     public void RunToFly()
     {
-        cameraState = CameraCtrl.CameraState.followFly;
+        cameraState = CameraState.followFly;
         StopCoroutine("LerpCameraFOV");
         StartCoroutine("LerpCameraFOV", 60);
         // Starts the countdown that blends the camera from the run rig to the fly rig. The blend
@@ -107,10 +107,10 @@ public class CameraCtrl : MonoBehaviour
     public void FlyToRun()
     {
         cameraState = CameraState.followRun;
-        StartCoroutine(wait());
+        StartCoroutine(DelayedRunFOV());
         smoothTimeCount = smoothTotalTime;
     }
-    IEnumerator wait()
+    IEnumerator DelayedRunFOV()
     {
         // Scaled time, so this delay stalls while Time.timeScale is 0. The FOV returns to 50 only
         // 0.3 s after landing.
@@ -124,7 +124,7 @@ public class CameraCtrl : MonoBehaviour
     {
         cameraState = CameraState.closeUp;
         // Pauses scaled time for the close-up. LateUpdate and WaitForSeconds-free coroutines keep
-        // running; the delayed FOV ease in wait() does not.
+        // running; the delayed FOV ease in DelayedRunFOV() does not.
         Time.timeScale = 0;
         mainCamera.transform.position = closeUpTransform.position;
         mainCamera.transform.eulerAngles = closeUpTransform.eulerAngles;
@@ -158,10 +158,9 @@ public class CameraCtrl : MonoBehaviour
             cameraFollower.SetPercent(playerFollower.result.percent, false);
             // The side offset of the run camera follows the player's z roll offset, scaled by
             // 0.01. For example, a roll offset of 20 gives x = 0.2.
-            Vector3 FlyPos = new Vector3( playerFollower.motion.rotationOffset.z * 0.01f
+            runFollowerTransform.GetChild(0).localPosition = new Vector3( playerFollower.motion.rotationOffset.z * 0.01f
                 , runFollowerTransform.GetChild(0).localPosition.y
                 , runFollowerTransform.GetChild(0).localPosition.z);
-            runFollowerTransform.GetChild(0).localPosition = FlyPos;
             if (smoothTimeCount>0)
             {
                 mainCamera.transform.position
