@@ -66,7 +66,6 @@ public class ItemUI : MonoBehaviour
         Img.sprite = itemUI.ItemSprite;
         this.ItemSprite = itemUI.ItemSprite;
         this.item = itemUI.item;
-        float whight = itemUI.ItemSprite.rect.height / itemUI.ItemSprite.rect.width;
         Img.SetNativeSize();
         if (levelTxt != null)
         {
@@ -79,7 +78,6 @@ public class ItemUI : MonoBehaviour
         this.ItemSprite = Resources.Load<Sprite>(carItem.SpritePath);
         this.item = carItem;
         Img.sprite = ItemSprite;
-        float whight = ItemSprite.rect.height / ItemSprite.rect.width;
         Img.SetNativeSize();
         
         if (levelTxt != null)

@@ -127,7 +127,6 @@ public class SlotManager : MonoBehaviour
         CarItem item = null;
         for (var i = 0; i < lines.Length; i++)
         {
-            char[] needTrimChars = new char[] { ' ', '-' };
             lines[i] = lines[i].Trim();
             // Tabs become spaces, and empty entries are removed when splitting, so columns may be
             // separated by any mix of spaces and tabs.
@@ -158,7 +157,6 @@ public class SlotManager : MonoBehaviour
         LevelData item = null;
         for (var i = 0; i < lines.Length; i++)
         {
-            char[] needTrimChars = new char[] { ' ', '-' };
             lines[i] = lines[i].Trim();
             lines[i] = lines[i].Replace("\t", " ");
             if (lines[i].Length == 0)

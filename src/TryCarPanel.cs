@@ -44,10 +44,7 @@ int  Changenum = -1;
             panelBg.gameObject.SetActive(false);
         });
 
-        // This MainPanel instance is never used. The live panel is located by the name of its
-        // instantiated clone.
-        MainPanel mainPanel = new MainPanel();
-
+        // The live panel is located by the name of its instantiated clone.
         GameObject.Find("MainPanel(Clone)").GetComponent<MainPanel>().StartNormalGame();
     }
 public void Close()
@@ -71,7 +68,7 @@ if (ok)
 TGAnalyzeEventHelp.AnalyzeEvent("adskin", null);
        GameController.Instance.IsChangeSkin=true;
     OnExit();
-    GameController.Instance. currentCar = tryCar;
+    GameController.Instance.currentCar = tryCar;
 }
 else
 {
@@ -82,7 +79,6 @@ else
 
 });
 
-MainPanel mainPanel = new MainPanel();
 GameObject.Find("MainPanel(Clone)").GetComponent<MainPanel>().StartNormalGame();
 }
 
