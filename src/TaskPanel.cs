@@ -80,7 +80,7 @@ public class TaskPanel : BasePanel
         {
             missionRect.vertical=true;
             achieveRect.vertical=true;
-        });;
+        });
         MrAdManager.Instance.ShowBanner();
     }
     public override void OnExit()
@@ -91,7 +91,7 @@ public class TaskPanel : BasePanel
             // The object is deactivated only after the shrink tween completes, or the animation
             // would never be seen.
             this.gameObject.SetActive(false);
-        });;
+        });
         MrAdManager.Instance.CloseBanner();
     }
     /// <summary>
@@ -117,9 +117,6 @@ public class TaskPanel : BasePanel
     }
     void CreateMissionItem(missionsData missiondata)
     {
-        foreach(string sp in missionIconDic.Keys)
-        {
-        }
         // task_type 1 goes to the daily task list; every other value is treated as an achievement.
         if(missiondata.task_type==1)
          {
