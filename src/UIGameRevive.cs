@@ -34,7 +34,7 @@ public class UIGameRevive : MonoBehaviour
     /// </summary>
     public void Init(double progress)
     {
-        float myValue = totalTime;
+        float timeLeft = totalTime;
 
         jumpBtn.SetActive(false);
 
@@ -46,12 +46,12 @@ public class UIGameRevive : MonoBehaviour
 
         // This counts down from totalTime to 0 linearly. The text shows the value rounded up, so
         // 4.2 shows 5, and the fill shows the remaining fraction.
-        DOTween.To(() => myValue, x => myValue = x, 0, totalTime).SetEase(Ease.Linear).OnUpdate(() =>
+        DOTween.To(() => timeLeft, x => timeLeft = x, 0, totalTime).SetEase(Ease.Linear).OnUpdate(() =>
         {
 
-            countText.text = Mathf.Ceil(myValue).ToString();
+            countText.text = Mathf.Ceil(timeLeft).ToString();
 
-            countImage.fillAmount = (float)(myValue / totalTime);
+            countImage.fillAmount = timeLeft / totalTime;
 
         }).SetTarget(gameObject).OnComplete(() =>
         {
