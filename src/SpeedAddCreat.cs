@@ -16,7 +16,7 @@ public class SpeedAddCreat : MonoBehaviour
 
     float[] AddAngle = { 45, 0, -45};
 
-    int time = 0;
+    int missedLast = 0;
 
 
 
@@ -66,20 +66,20 @@ public class SpeedAddCreat : MonoBehaviour
 
     bool GaiLv()
     {
-        // time == 1 marks that the last roll failed, so this forces a success. Otherwise the roll
-        // is 50/50.
-        if(time == 1)
+        // missedLast == 1 marks that the last roll failed, so this forces a success. Otherwise the
+        // roll is 50/50.
+        if(missedLast == 1)
         {
-            time = 0;
+            missedLast = 0;
             return true;
         }
         if(Random.Range(0,2) == 0)
         {
-            time = 0;
+            missedLast = 0;
             return true;
         }
 
-        time = 1;
+        missedLast = 1;
 
         return false;
     }
