@@ -41,23 +41,23 @@ public class TimePropPanel :BasePanel {
     }
     string GetReward4Hour()
     {
-        double x= SlotPanel.Instance.UpdateOutccputSpeed();
+        double speed= SlotPanel.Instance.UpdateOutccputSpeed();
         // The speed is per second: a speed of 10 gives 10*14400 = 144000 coins for 4 hours.
-        reward1=(decimal)(x*4*60*60);
+        reward1=(decimal)(speed*4*60*60);
         return NumToString(reward1);
     }
     string GetReward1Day()
     {
-        double x= SlotPanel.Instance.UpdateOutccputSpeed();
+        double speed= SlotPanel.Instance.UpdateOutccputSpeed();
         // 24 hours is 86400 seconds.
-        reward2=(decimal)(x*24*60*60);
+        reward2=(decimal)(speed*24*60*60);
         return NumToString(reward2);
     }
     string GetReward2Day()
     {
-        double x= SlotPanel.Instance.UpdateOutccputSpeed();
+        double speed= SlotPanel.Instance.UpdateOutccputSpeed();
         // 48 hours is 172800 seconds.
-        reward3=(decimal)(x*48*60*60);
+        reward3=(decimal)(speed*48*60*60);
         return NumToString(reward3);
     }
     public override void OnExit()
