@@ -1,4 +1,4 @@
-// One test for each job of JOBS.md, through the host's scene as a player (or caller) drives it.
+// One test for each of the game's jobs, through the host's scene as a player (or caller) drives it.
 using System.Collections.Generic;
 using System.Linq;
 using Host;
